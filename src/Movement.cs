@@ -4,6 +4,20 @@ using UnityEngine.UI;
 using DG.Tweening;
 
 /// <summary>
+/// One bar of move cards: its moves, its placeholder line, the toggle that selects it, the moves it
+/// has left and the panel that holds its cards.
+/// </summary>
+[System.Serializable]
+public class bar
+{
+    public List<string> record;
+    public Text lineText;
+    public Toggle button;
+    public int movementAllowed;
+    public GameObject panel;
+}
+
+/// <summary>
 /// Builds the move list on two bars, main and shortcut, and expands the shortcut into tempRecord
 /// before the boat runs it.
 /// </summary>

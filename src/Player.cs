@@ -65,6 +65,7 @@ public class Player : MonoBehaviour
         map.WalkTo(tileX, tileY);
         moving = false;
         useShorcut = false;
+        lastMove = string.Empty;
         remainingMovement = 0;
     }
 

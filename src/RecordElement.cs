@@ -21,7 +21,7 @@ public class RecordElement : MonoBehaviour
         player = FindObjectOfType<Player>().GetComponent<Player>();
     }
 
-    void Destroy()
+    public void Destroy()
     {
         if (movement.main.button.isOn == true)
         {
