@@ -19,7 +19,7 @@ public static class Program
         scene.RunUntilJudged(Console.WriteLine);
         Console.WriteLine("finish text: " + m.finishState.text);
         Console.WriteLine("sound: " + scene.soundManager.sfxSource.clip?.name);
-        if (scene.fishPlay != null)
+        if (scene.player.catchingObj)
         {
             Console.WriteLine("fish left: " + scene.fishPlay.fishRemaining);
         }

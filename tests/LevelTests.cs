@@ -147,12 +147,12 @@ public class LevelTests
     public void EndingOnTheEnemysTileLoses()
     {
         LevelScene s = LevelScene.Build(false);
-        s.enemies.route = new[] { s.tiles[3, 4], s.tiles[2, 4] };
+        s.enemies.route = new[] { s.tiles[0, 4], s.tiles[1, 4], s.tiles[2, 4] };
         s.enemies.Inisiation();
         string printed = Run(s, Winning);
         Assert.Contains("enemy enters (2, 4)", printed);
         Assert.Equal(1, s.manager.failCounter);
-        Assert.Equal((3, 4), (s.enemies.tileX, s.enemies.tileY));
+        Assert.Equal((0, 4), (s.enemies.tileX, s.enemies.tileY));
     }
 
     [Fact]
