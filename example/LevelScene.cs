@@ -96,14 +96,8 @@ public class LevelScene
         s.manager.ID = fish ? 2 : 1;
         s.levelSaveLoad = Add<LevelSaveLoad>("LevelSaveLoad");
 
-        s.soundManager = Add<SoundManager>("SoundManager");
-        s.soundManager.sfxSource = s.soundManager.gameObject.AddComponent<AudioSource>();
-        s.soundManager.bgmSource = s.soundManager.gameObject.AddComponent<AudioSource>();
-        s.toggleSound = Add<ToggleSound>("ToggleSound");
-        s.toggleSound.sfx = Add<Toggle>("SFX toggle");
-        s.toggleSound.sfx.gameObject.AddComponent<Animator>();
-        s.toggleSound.bgm = Add<Toggle>("BGM toggle");
-        s.toggleSound.bgm.gameObject.AddComponent<Animator>();
+        s.soundManager = Sound();
+        s.toggleSound = Toggles();
 
         // Round the obstacle to the finish.
         s.hint = Add<Hint>("Hint");
@@ -200,11 +194,31 @@ public class LevelScene
         }
     }
 
-    private static T Add<T>(string name, Transform parent = null) where T : Component, new()
+    public static T Add<T>(string name, Transform parent = null) where T : Component, new()
     {
         GameObject go = new GameObject(name);
         go.transform.SetParent(parent);
         return go.AddComponent<T>();
+    }
+
+    // SoundManager with its two sources.
+    public static SoundManager Sound()
+    {
+        SoundManager sm = Add<SoundManager>("SoundManager");
+        sm.sfxSource = sm.gameObject.AddComponent<AudioSource>();
+        sm.bgmSource = sm.gameObject.AddComponent<AudioSource>();
+        return sm;
+    }
+
+    // ToggleSound with its two toggles and their animators.
+    public static ToggleSound Toggles()
+    {
+        ToggleSound ts = Add<ToggleSound>("ToggleSound");
+        ts.sfx = Add<Toggle>("SFX toggle");
+        ts.sfx.gameObject.AddComponent<Animator>();
+        ts.bgm = Add<Toggle>("BGM toggle");
+        ts.bgm.gameObject.AddComponent<Animator>();
+        return ts;
     }
 
     private static TileType Type(string name, bool isWalkable, Color color)

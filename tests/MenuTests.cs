@@ -4,25 +4,12 @@ using UnityEngine.UI;
 
 public class MenuTests
 {
-    private static T Add<T>(string name) where T : Component, new()
-    {
-        return new GameObject(name).AddComponent<T>();
-    }
-
-    private static SoundManager Sound()
-    {
-        SoundManager sm = Add<SoundManager>("SoundManager");
-        sm.sfxSource = sm.gameObject.AddComponent<AudioSource>();
-        sm.bgmSource = sm.gameObject.AddComponent<AudioSource>();
-        return sm;
-    }
-
     [Fact]
     public void SoundManagerKeepsOneInstanceAndTheSoundScriptsDriveIt()
     {
         Engine.Clear("menu");
-        SoundManager sm = Sound();
-        Sound();
+        SoundManager sm = LevelScene.Sound();
+        LevelScene.Sound();
         SceneManager.LoadScene("levels");
         Engine.Run(1);
         Assert.Same(sm, Assert.Single(Object.FindObjectsOfType<SoundManager>()));
@@ -31,15 +18,11 @@ public class MenuTests
         Assert.Same(clip, sm.sfxSource.clip);
         Assert.True(sm.sfxSource.isPlaying);
 
-        SoundFX fx = Add<SoundFX>("SoundFX");
+        SoundFX fx = LevelScene.Add<SoundFX>("SoundFX");
         fx.playOnStart = true;
         fx.soundStart = new AudioClip();
         sm.bgmSource.mute = true;
-        ToggleSound ts = Add<ToggleSound>("ToggleSound");
-        ts.sfx = Add<Toggle>("SFX");
-        ts.sfx.gameObject.AddComponent<Animator>();
-        ts.bgm = Add<Toggle>("BGM");
-        ts.bgm.gameObject.AddComponent<Animator>();
+        ToggleSound ts = LevelScene.Toggles();
         Engine.Run(1);
         Assert.Same(fx.soundStart, sm.sfxSource.clip);
         Assert.False(ts.bgm.isOn);
@@ -56,10 +39,10 @@ public class MenuTests
     public void SwitchToLoadsTheSceneAndLoadPreviousSceneGoesBack()
     {
         Engine.Clear("menu");
-        Add<SwitchScene>("Switch").SwitchTo("levels");
+        LevelScene.Add<SwitchScene>("Switch").SwitchTo("levels");
         Engine.Run(1);
         Assert.Equal("levels", SceneManager.GetActiveScene().name);
-        Add<SwitchScene>("Switch").LoadPreviousScene();
+        LevelScene.Add<SwitchScene>("Switch").LoadPreviousScene();
         Engine.Run(1);
         Assert.Equal("menu", SceneManager.GetActiveScene().name);
     }
@@ -67,7 +50,7 @@ public class MenuTests
     private static SnapItem Snap(bool infiniteLoop)
     {
         Engine.Clear("menu");
-        SnapItem snap = Add<SnapItem>("Snap");
+        SnapItem snap = LevelScene.Add<SnapItem>("Snap");
         snap.panel = (RectTransform)new GameObject("Panel").transform;
         snap.center = (RectTransform)new GameObject("Center").transform;
         snap.bttn = new GameObject[3];
@@ -109,8 +92,8 @@ public class MenuTests
     public void ObjectAnimationFollowsTheScrollPosition()
     {
         Engine.Clear("menu");
-        ObjectAnimation animation = Add<ObjectAnimation>("Animation");
-        ScrollRect scroll = Add<ScrollRect>("Scroll");
+        ObjectAnimation animation = LevelScene.Add<ObjectAnimation>("Animation");
+        ScrollRect scroll = LevelScene.Add<ScrollRect>("Scroll");
         scroll.content = (RectTransform)new GameObject("Content").transform;
         animation.panel = scroll.gameObject;
         Engine.Run(2);
@@ -145,7 +128,7 @@ public class MenuTests
     public void UnlockMenuShowsTheLogoWhenDone()
     {
         Engine.Clear("menu");
-        UnlockMenu menu = Add<UnlockMenu>("Menu");
+        UnlockMenu menu = LevelScene.Add<UnlockMenu>("Menu");
         menu.doneLogo = new GameObject("Logo");
         menu.doneLogo.SetActive(false);
         menu.done = true;
