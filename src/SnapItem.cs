@@ -78,16 +78,16 @@ public class SnapItem : MonoBehaviour
 
             if (infiniteLoop)
             { 
-                // Wraps a button past 300 units by the full strip length, e.g. 5 buttons × 800 =
-                // 4000.
-                if (distReposition[i] > 300f)
+                // Wraps a button past half the strip length by the full strip length, e.g. 5
+                // buttons × 800 = 4000, wrapped past 2000.
+                if (distReposition[i] > bttnLength * bttnDistance / 2f)
                 {
                     float x = bttn[i].GetComponent<RectTransform>().anchoredPosition.x;
                     float y = bttn[i].GetComponent<RectTransform>().anchoredPosition.y;
                     Vector2 recoveryRight = new Vector2(x + (bttnLength * bttnDistance), y);
                     bttn[i].GetComponent<RectTransform>().anchoredPosition = recoveryRight;
                 }
-                if (distReposition[i] < -300f)
+                if (distReposition[i] < -bttnLength * bttnDistance / 2f)
                 {
                     float x = bttn[i].GetComponent<RectTransform>().anchoredPosition.x;
                     float y = bttn[i].GetComponent<RectTransform>().anchoredPosition.y;

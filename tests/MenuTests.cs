@@ -84,8 +84,16 @@ public class MenuTests
         Assert.Equal(1f, snap.bttn[1].transform.localScale.x, 2);
 
         snap = Snap(true);
-        // Button 0 is 800 left of the centre, so it wraps to the far right.
-        Assert.Equal(2400f, snap.bttn[0].GetComponent<RectTransform>().anchoredPosition.x);
+        Assert.Equal(0f, snap.bttn[0].GetComponent<RectTransform>().anchoredPosition.x);
+        snap.StartDrag();
+        snap.panel.anchoredPosition = new Vector2(-1600, 0);
+        // Button 0 is now 1600 left of the centre, past half the strip, so it wraps to the far
+        // right and stays there.
+        for (int frame = 0; frame < 2; frame++)
+        {
+            Engine.Run(1);
+            Assert.Equal(2400f, snap.bttn[0].GetComponent<RectTransform>().anchoredPosition.x);
+        }
     }
 
     [Fact]
