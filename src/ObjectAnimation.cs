@@ -47,7 +47,7 @@ public class ObjectAnimation : MonoBehaviour
 
     public void HideAlpha(GameObject objectToHide){
         var value = panel.GetComponent<UnityEngine.UI.ScrollRect>().verticalNormalizedPosition;
-        objectToHide.GetComponent<Image>().color = new Color(0,0,0,value*120);
+        objectToHide.GetComponent<Image>().color = new Color(0,0,0,value);
         // Clickable only while scrolled above halfway; exactly 0.5 leaves it unchanged.
         if(value > 0.5){
             objectToHide.GetComponent<Button>().interactable = true;

@@ -50,7 +50,7 @@ public class Player : MonoBehaviour
 
         levelSaveLoad = FindObjectOfType<LevelSaveLoad>();
         fishPlay = FindObjectOfType<FishPlay>();
-        sm = FindObjectOfType<SoundManager>();
+        sm = SoundManager.instance;
         hint = FindObjectOfType<Hint>();
         enemies = FindObjectOfType<Enemies>();
         moving = false;

@@ -19,7 +19,7 @@ public class SoundFX : MonoBehaviour
     public void PlaySingle(AudioClip clip)
     {
         // Looked up at each call because only the surviving persistent manager should play.
-        soundManager = FindObjectOfType<SoundManager>();
+        soundManager = SoundManager.instance;
         soundManager.PlaySingle(clip);
     }
 }

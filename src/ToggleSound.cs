@@ -16,7 +16,7 @@ public class ToggleSound : MonoBehaviour
 
 	private void Start()
 	{
-		soundManager = FindObjectOfType<SoundManager>();
+		soundManager = SoundManager.instance;
 		UpdateIconBGM();
 		UpdateIconSFX();
 	}

@@ -118,7 +118,7 @@ public class MenuTests
         animation.HideMyObject(target);
         Assert.Equal(0.25f, target.transform.localScale.x);
         animation.HideAlpha(target);
-        Assert.Equal(30f, target.GetComponent<Image>().color.a);
+        Assert.Equal(0.25f, target.GetComponent<Image>().color.a);
         Assert.False(button.interactable);
         animation.Slide();
         Engine.Run(40);
