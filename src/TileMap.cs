@@ -279,14 +279,10 @@ public class TileMap : MonoBehaviour
 		prev[source] = null;
 
 		// Inisiasi : Menyiapkan jarak tak terhingga, pengecualian source.
-		Node vertex;
-		Node[,] nodes = graph;
-		int length = nodes.GetLength(0);
-		int GetLength = nodes.GetLength(1);
-		for (int i = 0; i < length; i++)
-			for (int j = 0; j < GetLength; j++)
+		for (int i = 0; i < graph.GetLength(0); i++)
+			for (int j = 0; j < graph.GetLength(1); j++)
 			{
-				vertex = nodes[i, j];
+				Node vertex = graph[i, j];
 
 				if (vertex != source)
 				{
@@ -320,10 +316,8 @@ public class TileMap : MonoBehaviour
 
 			foreach (Node v in u.neighbours)
 			{
-				float alt = 0;
-
 				// Menghitung jarak antar 2 Tile, mengecek mana yang lebih prioritizes.
-				alt = dist[u] + CostToEnterTile(u.x, u.y, v.x, v.y);
+				float alt = dist[u] + CostToEnterTile(u.x, u.y, v.x, v.y);
 
 				// An impassable neighbour costs infinity, which never passes this test, so it gets
 				// no prev.
@@ -368,8 +362,7 @@ public class TileMap : MonoBehaviour
 	public void WalkTo(int x, int y)
     {
 		// Jarak antara x dan y yang akan di cek.
-		List<Node> currentPath = new List<Node>();
-		currentPath = player.GetComponent<Player>().currentPath;
+		List<Node> currentPath = player.GetComponent<Player>().currentPath;
 
 		Node curr = graph[x,y];
 		currentPath.Add(curr);
@@ -380,9 +373,8 @@ public class TileMap : MonoBehaviour
 	public void EnemiesTo(int x, int y)
 	{
 		// Jarak antara x dan y yang akan di cek.
-		List<Node> currentPath = new List<Node>();
 		Enemies enemies = FindObjectOfType<Enemies>();
-		currentPath = enemies.currentPath;
+		List<Node> currentPath = enemies.currentPath;
 
 		// Noded ulang.
 		GeneratePathFindingGraph();
