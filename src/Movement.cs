@@ -88,7 +88,6 @@ public class Movement : MonoBehaviour
                 flagButton.interactable = false;
 
                 score.text = string.Empty + shortcut.movementAllowed;
-                float shortcutCount = shortcut.panel.transform.childCount;
             }
             else{
                 memoryButton.interactable = true;

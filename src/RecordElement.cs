@@ -17,8 +17,8 @@ public class RecordElement : MonoBehaviour
 
     void Start()
     {
-        movement = FindObjectOfType<Movement>().GetComponent<Movement>();
-        player = FindObjectOfType<Player>().GetComponent<Player>();
+        movement = FindObjectOfType<Movement>();
+        player = FindObjectOfType<Player>();
     }
 
     public void Destroy()
