@@ -31,7 +31,7 @@ public class Player : MonoBehaviour
     private bool finishCheck;
     private int targetX;
     private int targetY;
-    private bool useShorcut;
+    private bool useShortcut;
     private string lastMove;
 
     private LevelSaveLoad levelSaveLoad;
@@ -64,7 +64,7 @@ public class Player : MonoBehaviour
         currentPath = new List<Node>();
         map.WalkTo(tileX, tileY);
         moving = false;
-        useShorcut = false;
+        useShortcut = false;
         lastMove = string.Empty;
         remainingMovement = 0;
     }
@@ -191,7 +191,7 @@ public class Player : MonoBehaviour
     }
 
     private IEnumerator ShowingState(bool state){
-        var go = FindObjectOfType<GameManager>();
+        var gameManager = FindObjectOfType<GameManager>();
 
         // Four blinks of 0.2 s on and off, then a 1.5 s hold: 2.7 s before the scene changes or
         // restarts.
@@ -211,22 +211,22 @@ public class Player : MonoBehaviour
         yield return new WaitForSeconds(1.5f);
 
         if(state){
-            AnalyticsEvent.LevelComplete(go.ID);
+            AnalyticsEvent.LevelComplete(gameManager.ID);
             // The cast truncates, so 12.9 s is logged as 12; the event key includes the level ID.
-            int Timee = (int)timer;
-            Debug.Log("Timeplay  : " + Timee);
+            int playTime = (int)timer;
+            Debug.Log("Timeplay  : " + playTime);
             Analytics.CustomEvent("time_costed", new Dictionary<string, object>
             {
-                {"at_level " + go.ID, Timee}
+                {"at_level " + gameManager.ID, playTime}
             });
-            go.successCounter++;
-            levelSaveLoad.levelID = go.ID;
+            gameManager.successCounter++;
+            levelSaveLoad.levelID = gameManager.ID;
             SceneManager.LoadScene("endingstate");
         }
         else{
-            AnalyticsEvent.LevelFail(go.ID);
-            go.failCounter++;
-            go.Restart();
+            AnalyticsEvent.LevelFail(gameManager.ID);
+            gameManager.failCounter++;
+            gameManager.Restart();
         }
     }
 
@@ -278,7 +278,7 @@ public class Player : MonoBehaviour
         // because expanded moves no longer match the main bar's cards one to one.
         if(movement.tempRecord.Count > 0){
             movement.tempRecord.RemoveAt(0);
-            if(useShorcut == false)
+            if(useShortcut == false)
             Destroy(movement.main.panel.GetComponent<Transform>().GetChild(0).gameObject);
         }
     }
@@ -320,7 +320,7 @@ public class Player : MonoBehaviour
         // Marks the run so AdvancePathing leaves main cards in place.
         foreach (string record in movement.main.record) {
             if(record == "Shortcut"){
-                useShorcut = true;
+                useShortcut = true;
             }
         }
         movement.CopyMovement();
