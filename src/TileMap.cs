@@ -85,8 +85,8 @@ public class TileMap : MonoBehaviour
 		{
 			for (int x = 0; x < mapSizeX; x++)
 			{
-				GameObject tiles = tileSet[y].tile[x]; // Dibandingkan dengan class Tile.
-				Tile tile = tiles.GetComponent<Tile>(); // mengambil semua value pada class Tile.
+				GameObject tileObject = tileSet[y].tile[x]; // Dibandingkan dengan class Tile.
+				Tile tile = tileObject.GetComponent<Tile>(); // mengambil semua value pada class Tile.
 				tile.x = x; // value x tile koordinat (GetComponent<Tile>().x)
 				tile.y = y; // value y tile koordinat
 				tile.map = this; // tile isi dengan class berjenis TileMap dari variable map pada class Tile.
@@ -166,10 +166,10 @@ public class TileMap : MonoBehaviour
 			{
 				// tiles is indexed [x, y] but tileSet is indexed [y][x].
 				TileType tt = tileTypes[tiles[x, y]];
-				GameObject gameObjectAplly = tileSet[y].tile[x];
+				GameObject tileObject = tileSet[y].tile[x];
 
-				gameObjectAplly.GetComponentInChildren<Image>().sprite = tt.image; // mengambil image image dari class TileType.
-				gameObjectAplly.GetComponentInChildren<Image>().color = tt.color; // mengambil image color dari class TileType.
+				tileObject.GetComponentInChildren<Image>().sprite = tt.image; // mengambil image image dari class TileType.
+				tileObject.GetComponentInChildren<Image>().color = tt.color; // mengambil image color dari class TileType.
 			}
 		}
 	}
@@ -211,8 +211,8 @@ public class TileMap : MonoBehaviour
 	// Koordinat di tilemap akan di konversi ke koordinat di world coordinat.
 	public Vector3 TileCoordToWorldCoord(int x, int y)
 	{
-		GameObject coodinate = tileSet[y].tile[x];
-		Vector3 worldCoordinate = coodinate.GetComponent<RectTransform>().position;
+		GameObject tileObject = tileSet[y].tile[x];
+		Vector3 worldCoordinate = tileObject.GetComponent<RectTransform>().position;
 		return worldCoordinate;
 	}
 
